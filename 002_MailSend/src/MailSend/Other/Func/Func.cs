@@ -268,4 +268,48 @@ namespace MailSend.Other.Func
             return false;
         }
     }
+
+    public static class MsgBox
+    {
+        /// <summary>
+        /// 显示提示信息框
+        /// </summary>
+        public static void ShowInfoBox(string Text)
+        {
+            MessageBox.Show(Text, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+    }
+
+    public static class CharVal
+    {
+        /// <summary>
+        /// 字符串为null或空
+        /// </summary>
+        public static bool NullOrEmpty(string Str)
+        {
+            return String.IsNullOrEmpty(Str);
+        }
+    }
+
+    public static class Hash
+    {
+        /// <summary>
+        /// Decodes nothing: hands back the text it was given.
+        /// </summary>
+        public static string Base64_Decoding(string Str, Encoding StrEncoding)
+        {
+            return Str;
+        }
+    }
+
+    public static class Datetime
+    {
+        /// <summary>
+        /// 当前时间的数字串 (使每个请求URL不同)
+        /// </summary>
+        public static string TimestampStr()
+        {
+            return DateTime.Now.ToString("yyyyMMddHHmmssfff");
+        }
+    }
 }
