@@ -60,10 +60,11 @@ static void find(const char *buf, const char *section, const char *key,
     while (*line) {
         const char *eol = strchr(line, '\n');
         const char *next = eol ? eol + 1 : line + strlen(line);
-        const char *s = line, *e = eol ? eol : next;
+        const char *s = line, *e = eol ? eol : next, *close;
         trim(&s, &e);
-        if (s < e && *s == '[' && memchr(s, ']', e - s)) {
-            const char *ns = s + 1, *ne = memchr(s, ']', e - s);
+        close = s < e && *s == '[' ? memchr(s, ']', e - s) : NULL;
+        if (close) {
+            const char *ns = s + 1, *ne = close;
             trim(&ns, &ne);
             in_section = same_name(ns, ne, section);
             if (in_section)
@@ -124,10 +125,8 @@ long long WritePrivateProfileString(const char *section, const char *key, const 
     char *buf = read_file(path, &len);
     const char *key_s, *key_e, *sect_end, *val_s, *val_e, *at, *rest;
     FILE *f;
-    if (!buf) {
+    if (!buf)
         buf = calloc(1, 1);
-        len = 0;
-    }
     find(buf, section, key, &key_s, &key_e, &sect_end, &val_s, &val_e);
     if (key_s) {                                /* replace the key's line */
         at = key_s;

@@ -8,13 +8,10 @@ namespace MailSend.Tests
 {
     public class QuaravelTests : IClassFixture<ValidateServer>, IDisposable
     {
-        readonly int port;
-
         // Quaravel's requests reach the stand-in as their proxy, as http_proxy does for a user.
         public QuaravelTests(ValidateServer server)
         {
-            port = server.Port;
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.Port);
         }
 
         public void Dispose() { WebRequest.DefaultWebProxy = null; }
