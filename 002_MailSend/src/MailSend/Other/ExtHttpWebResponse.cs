@@ -52,7 +52,7 @@ namespace MailSend.Other {
             }
 
             byte[] body = response.ResponseBody();
-            return e.GetString(body);
+            return body == null ? null : e.GetString(body);
         }
     }
 }

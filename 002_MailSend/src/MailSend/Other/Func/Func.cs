@@ -101,9 +101,11 @@ namespace MailSend.Other.Func
             {
                 // OpenSubKey returns null when the key does not exist. The following GetValue then
                 // throws, and the catch turns that into an empty string.
-                Microsoft.Win32.RegistryKey software = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ixnobex\youjianqunfa");
-                object Reg = software.GetValue(name);
-                return Reg != null ? Reg.ToString() : "";
+                using (Microsoft.Win32.RegistryKey software = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ixnobex\youjianqunfa"))
+                {
+                    object Reg = software.GetValue(name);
+                    return Reg != null ? Reg.ToString() : "";
+                }
             }
             catch
             {
@@ -121,8 +123,10 @@ namespace MailSend.Other.Func
             {
                 // Writing under LocalMachine usually needs administrator rights. Any failure is
                 // ignored silently, so callers get no signal.
-                Microsoft.Win32.RegistryKey software = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ixnobex\youjianqunfa");
-                software.SetValue(name, value);
+                using (Microsoft.Win32.RegistryKey software = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ixnobex\youjianqunfa"))
+                {
+                    software.SetValue(name, value);
+                }
             }
             catch { }
         }
