@@ -31,7 +31,7 @@ namespace MailSend.Spider.Core.SubForm
             }
         }
 
-        CBItem SeparatedItem;
+        CBItem AnyItem;
 
         //省份及其城市数据
         List<CityListItem> ProvinceList = new List<CityListItem>();
@@ -50,7 +50,7 @@ namespace MailSend.Spider.Core.SubForm
         private Button btn_Cancel;
         private Button btn_Start;
 
-        object[] cbsItem = new object[]{
+        object[] AgeItems = new object[]{
             new CBItem(){ Name="1", Value="1"},
             new CBItem(){ Name="2", Value="2"},
             new CBItem(){ Name="3", Value="3"},
@@ -155,35 +155,35 @@ namespace MailSend.Spider.Core.SubForm
 
         public SpiderNetEaseBlog()
         { 
-            SeparatedItem = new CBItem() { Name = "不限", Value = "any" };
+            AnyItem = new CBItem() { Name = "不限", Value = "any" };
             //初始化窗体
             InitializeComponent();
 
             //绑定年龄数据
             cb_Age_S.Items.Clear();
-            cb_Age_S.Items.Add(SeparatedItem);
-            cb_Age_S.Items.AddRange(cbsItem);
+            cb_Age_S.Items.Add(AnyItem);
+            cb_Age_S.Items.AddRange(AgeItems);
             //默认选择第一个
             cb_Age_S.SelectedIndex = 0;
 
             //绑定省份信息
             cb_Province.Items.Clear();
-            cb_Province.Items.Add(SeparatedItem);
+            cb_Province.Items.Add(AnyItem);
 
             //加载城市xml数据
             try
             { 
-                string xmlstr;
+                string json;
                 //打开城市数据文件
-                using (System.IO.StreamReader ms = new System.IO.StreamReader(Application.StartupPath + "\\Data\\SpiderList\\NetEaseBlogCity.xml"))
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(Application.StartupPath + "\\Data\\SpiderList\\NetEaseBlogCity.xml"))
                 {
                     //转换成string字符串
-                    xmlstr = ms.ReadToEnd();
+                    json = sr.ReadToEnd();
                 }
 
-                List<CityListItem> ss = JsonConvert.DeserializeObject<List<CityListItem>>(xmlstr);
+                List<CityListItem> Provinces = JsonConvert.DeserializeObject<List<CityListItem>>(json);
 
-                foreach(CityListItem Item in ss)
+                foreach(CityListItem Item in Provinces)
                 {
                     CBItem cb = new CBItem() { Name = Item.Name, Value = Item.Value };
                     cb_Province.Items.Add(cb);
@@ -197,7 +197,7 @@ namespace MailSend.Spider.Core.SubForm
 
 
             cb_Gender.Items.Clear();
-            cb_Gender.Items.Add(SeparatedItem);
+            cb_Gender.Items.Add(AnyItem);
             cb_Gender.Items.Add(new CBItem() { Name = "男", Value = "M"});
             cb_Gender.Items.Add(new CBItem() { Name = "女", Value = "F" });
             //默认选择第一个
@@ -229,10 +229,10 @@ namespace MailSend.Spider.Core.SubForm
         private void cb_Age_S_SelectedIndexChanged(object sender, EventArgs e)
         {
             object[] Items = new object[cb_Age_S.SelectedIndex == 0 ? 100: 101 - cb_Age_S.SelectedIndex];
-            Array.Copy(cbsItem, cb_Age_S.SelectedIndex == 0 ? 0 : cb_Age_S.SelectedIndex - 1, Items, 0, cb_Age_S.SelectedIndex == 0 ? 100 : 101 - cb_Age_S.SelectedIndex);
+            Array.Copy(AgeItems, cb_Age_S.SelectedIndex == 0 ? 0 : cb_Age_S.SelectedIndex - 1, Items, 0, cb_Age_S.SelectedIndex == 0 ? 100 : 101 - cb_Age_S.SelectedIndex);
 
             cb_Age_E.Items.Clear();
-            cb_Age_E.Items.Add(SeparatedItem);
+            cb_Age_E.Items.Add(AnyItem);
             cb_Age_E.Items.AddRange(Items);
             cb_Age_E.SelectedIndex = 0;
         }
@@ -240,7 +240,7 @@ namespace MailSend.Spider.Core.SubForm
         private void cb_Province_SelectedIndexChanged(object sender, EventArgs e)
         {
             cb_City.Items.Clear();
-            cb_City.Items.Add(SeparatedItem);
+            cb_City.Items.Add(AnyItem);
             try
             {
                 if (cb_Province.SelectedIndex > 0 && cb_Province.SelectedIndex <= ProvinceList.Count)
